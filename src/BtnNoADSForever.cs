@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Advertisements;
+
+/// <summary>
+/// An empty component that adds no behaviour to its object.
+/// </summary>
+public class BtnNoADSForever : MonoBehaviour
+{
+}
