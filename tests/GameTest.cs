@@ -16,12 +16,29 @@ public abstract class GameTest : IDisposable
 		Host.Reset();
 		GameProgress.MainQuest = 0;
 		DZADSController.IsAdsEnabled = true;
+		TargetActivePanel.inst = null;
+		DZModalWindow.inst = null;
 	}
 
 	public void Dispose()
 	{
 		Assert.DoesNotContain(Host.Log, line => line.StartsWith("Exception"));
 		if (Directory.Exists(dataPath)) Directory.Delete(dataPath, true);
+	}
+
+	/// <summary>The least world a player needs: content, floor, camera, the player and the UI panels.</summary>
+	protected static GameObject World(Vector3 playerAt, Action more = null)
+	{
+		GameObject player = null;
+		Host.Build(() => {
+			Content.Assets();
+			Content.Floor();
+			Content.Camera(Vector3.zero);
+			player = Content.Player(playerAt);
+			Content.Ui();
+			more?.Invoke();
+		});
+		return player;
 	}
 
 	protected static T Make<T>(string name, Vector3 position) where T : Component =>

@@ -63,16 +63,10 @@ public class InventoryTests : GameTest
 	[Fact]
 	public void InteractionPanelOffersWhatTheNearestObjectAllows()
 	{
-		Inventar player = null;
-		Host.Build(() => {
-			Content.Assets();
-			Content.Floor();
-			Content.Camera(Vector3.zero);
-			player = Content.Player(Vector3.zero).GetComponent<Inventar>();
-			Content.Ui();
+		Inventar player = World(Vector3.zero, () => {
 			GameObject door = Content.Make("Door", null, new Vector3(0, 0, 2), typeof(OpenDoor), typeof(BoxCollider));
 			Host.Set(door.GetComponent<OpenDoor>(), "_nededObj", T.Silver_Key);
-		});
+		}).GetComponent<Inventar>();
 		Host.Run(1.1f);
 		Assert.DoesNotContain("Door", Host.Shown());
 

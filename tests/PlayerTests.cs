@@ -4,20 +4,6 @@ using T = Inventar.GOTypes;
 
 public class PlayerTests : GameTest
 {
-	static GameObject World(Vector3 playerAt, System.Action more = null)
-	{
-		GameObject player = null;
-		Host.Build(() => {
-			Content.Assets();
-			Content.Floor();
-			Content.Camera(Vector3.zero);
-			player = Content.Player(playerAt);
-			Content.Ui();
-			more?.Invoke();
-		});
-		return player;
-	}
-
 	[Fact]
 	public void PlayerFallsLandsStandsAndTurns()
 	{

@@ -11,12 +11,8 @@ public class SaveTests : GameTest
 	/// <summary>Player at (1, 0, 2) holding a Gun, another Inventar, a door, and a far LOD child with an InteractiveObject.</summary>
 	static GameObject[] SaveScene(bool withSaver)
 	{
-		GameObject player = null, chest = null, door = null, far = null;
-		Host.Build(() => {
-			Content.Assets();
-			Content.Floor();
-			Content.Camera(Vector3.zero);
-			player = Content.Player(new Vector3(1, 0, 2));
+		GameObject chest = null, door = null, far = null;
+		GameObject player = World(new Vector3(1, 0, 2), () => {
 			chest = Content.Make("Chest", null, new Vector3(5, 0, 0), typeof(Inventar));
 			Host.Set(chest.GetComponent<Inventar>(), "_uniqID", 5);
 			door = Content.Make("Door", null, new Vector3(0, 0, 5), typeof(OpenDoor), typeof(BoxCollider));

@@ -59,14 +59,10 @@ public class SpawnAndTutorialTests : GameTest
 	[Fact]
 	public void TutorialTasksFillGiveWeaponsAndForceTheShotgun()
 	{
-		GameObject player = null, move = null, fire2 = null, fire1 = null;
+		GameObject move = null, fire2 = null, fire1 = null;
 		Image moveFill = null;
-		Host.Build(() => {
-			Content.Assets();
-			Content.Floor();
-			Content.Camera(Vector3.zero);
-			player = Content.Player(Vector3.zero);
-			Transform canvas = Content.Ui();
+		GameObject player = World(Vector3.zero, () => {
+			Transform canvas = GameObject.FindObjectOfType<TargetActivePanel>().transform.parent;
 			fire1 = Content.Make("Fire1Task", null, Vector3.zero, typeof(TutorialJobPressButton));
 			Host.Set(fire1.GetComponent<TutorialJobPressButton>(), "_countPressedForComplited", 1);
 			fire2 = Content.Make("Fire2Task", null, Vector3.zero, typeof(TutorialJobPressButton));

@@ -120,15 +120,10 @@ public class WorldTests : GameTest
 	[Fact]
 	public void OpeningTheDoorPlaysCutScenesThatHideAndRestoreThePlayer()
 	{
-		GameObject player = null, controller = null, spot = null, first = null, last = null;
+		GameObject controller = null, spot = null, first = null, last = null;
 		InterfaceDoorOpen door = null;
 		InteractiveObject next = null;
-		Host.Build(() => {
-			Content.Assets();
-			Content.Floor();
-			Content.Camera(Vector3.zero);
-			player = Content.Player(Vector3.zero);
-			Content.Ui();
+		GameObject player = World(Vector3.zero, () => {
 			controller = Content.Make("Controller", null, Vector3.zero);
 			controller.tag = "GameController";
 			spot = Content.Make("Spot", null, new Vector3(5, 0, 5));

@@ -126,7 +126,6 @@ namespace UnityEngine
 		public AnimationClip clip { get; }
 		public float time { get; set; }
 		public bool enabled { get; set; }
-		public float length => clip.length;
 	}
 
 	public class Animation : Behaviour

@@ -19,7 +19,6 @@ namespace UnityEngine
 
 		public virtual string name { get => _name; set => _name = value; }
 		public int GetInstanceID() => id;
-		public override string ToString() => name;
 		public override bool Equals(object other) => other is Object o ? this == o : other == null && !Alive;
 		public override int GetHashCode() => id;
 

@@ -14,7 +14,6 @@ namespace UnityEngine
 		public float distance;
 		public Collider collider;
 		public Rigidbody rigidbody => collider ? collider.GetComponentInParent<Rigidbody>() : null;
-		public Transform transform => collider ? collider.transform : null;
 	}
 
 	public class PhysicMaterial : Object
