@@ -4,6 +4,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -60,12 +61,7 @@ namespace UnityEngine
 
 		public static T[] FindObjectsOfType<T>() where T : Object
 		{
-			var result = new List<T>();
-			foreach (GameObject go in Engine.SceneObjects())
-				if (go.activeInHierarchy)
-					foreach (Component c in go.components.ToArray())
-						if (c is T t && c.Alive) result.Add(t);
-			return result.ToArray();
+			return Engine.All<Component>().Where(c => c.Alive && c.gameObject.activeInHierarchy).OfType<T>().ToArray();
 		}
 	}
 
