@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Life of a monster. Its body parts (BodyPartDamage) pass their hits here; at zero the monster
-/// dies once: the animator stops and the body parts fall loose.
+/// dies once: the animator stops, the body parts fall loose and the body is removed 10 s later, so
+/// the generators that wait for it to be gone (Creature1Generator, WorldMonsterGenerator) go on.
 /// </summary>
 public class CharLife : MonoBehaviour {
 
@@ -23,6 +24,7 @@ public class CharLife : MonoBehaviour {
 					part.GetComponent<Rigidbody>().isKinematic = false;
 				}
 			}
+			Destroy(gameObject, 10f);
 		}
 	}
 }

@@ -30,7 +30,8 @@ namespace UnityEngine.UI
 	{
 		public enum Type { Simple = 0, Sliced = 1, Tiled = 2, Filled = 3 }
 		public Type type;
-		public float fillAmount = 1;
+		[SerializeField] float m_FillAmount = 1;
+		public float fillAmount { get => m_FillAmount; set => m_FillAmount = Mathf.Clamp(value, 0, 1); }
 		public Color color = Color.white;
 		public Sprite sprite;
 	}
