@@ -50,7 +50,6 @@ public class SpawnAndTutorialTests : GameTest
 		Host.Frames(3);
 		CharLife first = Object.FindObjectOfType<CharLife>();
 		Assert.Single(Object.FindObjectsOfType<CharLife>());
-		Host.Frames();
 		System.Array.Find(first.GetComponentsInChildren<BodyPartDamage>(), p => p.name == "head").SetDamage(2, Vector3.zero);
 		Host.Run(9.9f);
 		Assert.Same(first, Object.FindObjectOfType<CharLife>());
