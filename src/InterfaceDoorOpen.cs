@@ -13,6 +13,8 @@ public class InterfaceDoorOpen : MonoBehaviour {
 			if(value == _opened) { return; }
 
 			_opened = value;
+			// A swing still under way stops, so the two never run at once.
+			StopAllCoroutines();
 
 			if(_opened) {
 				StartCoroutine(Open());

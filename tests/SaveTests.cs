@@ -59,6 +59,18 @@ public class SaveTests : GameTest
 	}
 
 	[Fact]
+	public void TutorialAddWeaponGrantsAndSavesNothingWhenTheSceneUnloads()
+	{
+		Inventar inv = World(Vector3.zero).GetComponent<Inventar>();
+		Make<TutorialAddWeapon>("Tutorial", Vector3.zero);
+		UnityEngine.SceneManagement.SceneManager.LoadScene(0);
+		Host.Frames();
+
+		Assert.Empty(inv.allObjects);
+		Assert.False(File.Exists(SlotFile));
+	}
+
+	[Fact]
 	public void TestSaverLoadsSlot0OnAwake()
 	{
 		GameProgress.MainQuest = 3;

@@ -422,18 +422,19 @@ namespace UnityEngine.SceneManagement
 {
 	public struct Scene
 	{
-		public Scene(string name) { this.name = name; }
+		public Scene(string name, bool isLoaded) { this.name = name; this.isLoaded = isLoaded; }
 		public string name { get; }
+		public bool isLoaded { get; }
 	}
 
 	public static class SceneManager
 	{
-		/// <summary>There are no scene files: the scene's objects go at the end of the frame and the index is recorded.</summary>
+		/// <summary>There are no scene files: the scene's objects are unloaded, go at the end of the frame, and the index is recorded.</summary>
 		public static void LoadScene(int sceneBuildIndex)
 		{
 			Engine.loadedScene = sceneBuildIndex;
 			foreach (GameObject go in Engine.SceneObjects())
-				if (go.transform.parent == null) Object.Destroy(go);
+				if (go.transform.parent == null) { go.unloading = true; Object.Destroy(go); }
 		}
 	}
 }

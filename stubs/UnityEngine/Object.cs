@@ -71,6 +71,8 @@ namespace UnityEngine
 		[NonSerialized] internal bool active = true;
 		/// <summary>Set by the host on prefab assets (on the root).</summary>
 		[NonSerialized] internal bool asset;
+		/// <summary>Set by SceneManager.LoadScene on the roots of the scene it unloads.</summary>
+		[NonSerialized] internal bool unloading;
 		public string tag = "Untagged";
 		public int layer;
 		public Transform transform { get; }
@@ -87,7 +89,7 @@ namespace UnityEngine
 
 		internal bool IsAsset => transform.root.gameObject.asset;
 		public GameObject gameObject => this;
-		public SceneManagement.Scene scene => new SceneManagement.Scene(IsAsset ? null : Engine.sceneName);
+		public SceneManagement.Scene scene => new SceneManagement.Scene(IsAsset ? null : Engine.sceneName, !IsAsset && !transform.root.gameObject.unloading);
 		public bool activeSelf => active;
 		public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
@@ -205,6 +207,8 @@ namespace UnityEngine
 
 		public void InvokeRepeating(string methodName, float time, float repeatRate) =>
 			Engine.timers.Add(new Engine.Timer { owner = this, method = methodName, due = Time.time + time, repeat = repeatRate });
+
+		public void StopAllCoroutines() => Engine.coroutines.RemoveAll(co => co.owner == this);
 
 		public void CancelInvoke(string methodName) => Engine.timers.RemoveAll(t => t.owner == this && t.method == methodName);
 
