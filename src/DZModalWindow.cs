@@ -24,7 +24,7 @@ public class DZModalWindow : MonoBehaviour
 	public static void Show()
 	{
 		// inst refers to the most recent window only and is not cleared when that window closes.
-		inst = GameObject.Instantiate(GameContentAsset.Instance.uiModalWindow).gameObject.GetComponent<DZModalWindow>();
+		inst = GameObject.Instantiate(GameContentAsset.Instance.uiModalWindow).GetComponent<DZModalWindow>();
 	}
 
 	// Use this for initialization

@@ -151,12 +151,12 @@ public class HumUserController : MonoBehaviour {
 		if (Time.time<_searchActivityNextTime) return;
 		List<Transform> gObjs = new List<Transform>();
 		
-		Inventar[] go = (Inventar[])FindObjectsOfType<Inventar>();
+		Inventar[] go = FindObjectsOfType<Inventar>();
 		foreach (Inventar inv in go) {
 			gObjs.Add(inv.transform);
 		}
 		
-		InteractiveObject[] ints = (InteractiveObject[]) FindObjectsOfType<InteractiveObject>();
+		InteractiveObject[] ints = FindObjectsOfType<InteractiveObject>();
 		foreach (InteractiveObject io in ints) {
 			gObjs.Add(io.transform);
 		}

@@ -67,7 +67,7 @@ public class PanelPlayerInventar : MonoBehaviour {
 		}
 
 		foreach(var pair in inventar.allObjects) {
-			var newButton = (Transform)Instantiate(_baseButton);
+			var newButton = Instantiate(_baseButton);
 			newButton.SetParent(_baseButton.parent);
 			newButton.gameObject.SetActive(true);
 			newButton.GetComponentInChildren<Text>().text = pair.Key.ToString() + " (" + pair.Value + ")";

@@ -39,7 +39,7 @@ public class TargetActivePanel : MonoBehaviour {
 		if(_buttons.Count == 0) {
 			_offset = Vector3.zero + Vector3.right * 80 - Vector3.up * 80;
 		}
-		var newButton = (Transform)Instantiate(_baseButton);
+		var newButton = Instantiate(_baseButton);
 		newButton.SetParent(_baseButton.parent);
 		newButton.gameObject.SetActive(true);
 		newButton.GetComponentInChildren<Text>().text = label;

@@ -40,7 +40,7 @@ public class TutorialJobPressButton : MonoBehaviour {
 		if(_imageInicator != null) {
 			if(_imageInicator.type == Image.Type.Filled) {
 				// Progress is presses over the target, so 2 of the default 5 presses fills 0.4.
-				_imageInicator.fillAmount = (float)_currentCountPressed / (float)_countPressedForComplited;
+				_imageInicator.fillAmount = (float)_currentCountPressed / _countPressedForComplited;
 				if(_currentCountPressed >= _countPressedForComplited)
 					_imageInicator.color = Color.green;
 			}

@@ -125,7 +125,7 @@ public class WeaponGun : MonoBehaviour {
 						// gets sparks at its own point.
 						particleSparksTransform.position = hit.point;
 						particleSparksTransform.forward = hit.normal;
-						Transform effect = (Transform)Instantiate(GameContentAsset.Instance.effectDamagePointModel.transform, hit.point, Quaternion.Euler(Random.Range(0, 360), Random.Range(0, 360), Random.Range(0, 360)));
+						Transform effect = Instantiate(GameContentAsset.Instance.effectDamagePointModel.transform, hit.point, Quaternion.Euler(Random.Range(0, 360), Random.Range(0, 360), Random.Range(0, 360)));
 						// Parented so the mark follows the hit object; it is removed after 20 s.
 						effect.SetParent(hit.collider.transform);
 						Destroy(effect.gameObject, 20f); 
@@ -137,7 +137,7 @@ public class WeaponGun : MonoBehaviour {
 							// direction.
 							hit.collider.GetComponent<IDamageble>().SetDamage(power/trassersCount, gunBuletStart.forward * power / 0.1f/trassersCount);
 
-							Transform effectBlood = (Transform)Instantiate(GameContentAsset.Instance.effectOldParticleBloodSplash.transform, hit.point, default(Quaternion));
+							Transform effectBlood = Instantiate(GameContentAsset.Instance.effectOldParticleBloodSplash.transform, hit.point, default(Quaternion));
 							effectBlood.up = hit.normal;
 							Destroy(effectBlood.gameObject, 2f);
 						} else {

@@ -73,7 +73,7 @@ public class WorldMonsterGenerator : MonoBehaviour {
 					// Negative z in camera space means the point is behind the camera, so it needs
 					// no visibility test.
 					if(invPos.z < 0) {
-						Transform newMonster = (Transform)Instantiate(GameContentAsset.Instance.monsterZombie.transform, point, Quaternion.AngleAxis(UnityEngine.Random.value * 360, Vector3.up));
+						Transform newMonster = Instantiate(GameContentAsset.Instance.monsterZombie.transform, point, Quaternion.AngleAxis(UnityEngine.Random.value * 360, Vector3.up));
 						aciveMonsters.Add(newMonster);
 					}
 					else {
@@ -82,7 +82,7 @@ public class WorldMonsterGenerator : MonoBehaviour {
 						if(Physics.Raycast(cmMain.position + cmMain.forward * 2, (point + Vector3.up * 1.5f - cmMain.position).normalized, Vector3.Distance(cmMain.position, point))) {
 							if(Physics.Raycast(cmMain.position + cmMain.forward * 2, (point + Vector3.up * 1.5f - cmMain.position).normalized + cmMain.right * 0.01f, Vector3.Distance(cmMain.position, point))) {
 								if(Physics.Raycast(cmMain.position + cmMain.forward * 2, (point + Vector3.up * 1.5f - cmMain.position).normalized - cmMain.right * 0.01f, Vector3.Distance(cmMain.position, point))) {
-									Transform newMonster = (Transform)Instantiate(GameContentAsset.Instance.monsterZombie.transform, point, Quaternion.AngleAxis(UnityEngine.Random.value * 360, Vector3.up));
+									Transform newMonster = Instantiate(GameContentAsset.Instance.monsterZombie.transform, point, Quaternion.AngleAxis(UnityEngine.Random.value * 360, Vector3.up));
 									aciveMonsters.Add(newMonster);
 								}
 							}
