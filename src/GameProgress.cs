@@ -244,10 +244,9 @@ public class GameProgress
         }
 
         // Создаем сериализатор и присваем из него данные
-        GameSavedInfo gameSaveInfo = new GameSavedInfo();
         // Quest progress above comes from PlayerPrefs, which all slots share. Only the object
         // states and player pose come from this file.
-        gameSaveInfo = _allGameSerialazer.Deserialize(saveReader) as GameSavedInfo;
+        GameSavedInfo gameSaveInfo = _allGameSerialazer.Deserialize(saveReader) as GameSavedInfo;
 
         // Ищем все объекты для загрузки
         Inventar[] iventars = Object.FindObjectsOfType<Inventar>();

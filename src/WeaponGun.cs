@@ -82,8 +82,7 @@ public class WeaponGun : MonoBehaviour {
 		eff.forward = gunBuletStart.forward;
 		effectFire = eff.gameObject;
 		// The flash scales with power: power 5 keeps scale 1, clamped between 0.1 and 3.
-		float s = Mathf.Clamp(power / 5f, 0.1f, 3f);
-		effectFire.transform.localScale *= s;
+		effectFire.transform.localScale *= Mathf.Clamp(power / 5f, 0.1f, 3f);
 
 		eff = Instantiate(GameContentAsset.Instance.effectAudioPistolShoot.transform);
 		eff.SetParent(gunBuletStart);
