@@ -3,7 +3,7 @@ using UnityEngine;
 public class BodyPartDamage : IDamageble {
 	CharLife rcharlife;
 	float damageMult = 1;
-	Vector3 privForceVector = Vector3.zero;
+	Vector3 pendingForceVector = Vector3.zero;
 
 	// Use this for initialization
 	void Start () {
@@ -20,11 +20,11 @@ public class BodyPartDamage : IDamageble {
 	}
 
 	void FixedUpdate() {
-		if(privForceVector != Vector3.zero &&
+		if(pendingForceVector != Vector3.zero &&
 		   GetComponent<Rigidbody>() &&
 		   !GetComponent<Rigidbody>().isKinematic) {
-			GetComponent<Rigidbody>().AddForce(privForceVector, ForceMode.Impulse);
-			privForceVector = Vector3.zero;
+			GetComponent<Rigidbody>().AddForce(pendingForceVector, ForceMode.Impulse);
+			pendingForceVector = Vector3.zero;
 		}
 	}
 
@@ -33,7 +33,7 @@ public class BodyPartDamage : IDamageble {
 			rcharlife.SetDamage(vol * damageMult);
 			// A later hit before the next physics step replaces this push rather than adding to
 			// it.
-			privForceVector = forceVector;
+			pendingForceVector = forceVector;
 		}
 
 	}

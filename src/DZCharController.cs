@@ -48,9 +48,9 @@ public class DZCharController : MonoBehaviour {
 			Vector3 pointOfHit = hit.point;
 
 			Vector3 _vDist = - transform.position + pointOfHit;
-			float _distvdi = 3;
-			if(_vDist.magnitude*_distvdi > Time.fixedDeltaTime)
-				m_Rigidbody.velocity = _vDist * _distvdi;
+			float _pullRate = 3;
+			if(_vDist.magnitude*_pullRate > Time.fixedDeltaTime)
+				m_Rigidbody.velocity = _vDist * _pullRate;
 			else {
 				transform.position = pointOfHit;
 				m_Rigidbody.velocity = Vector3.zero;

@@ -254,28 +254,28 @@ public class GameProgress
         {
             // Matched by UniqID, and only the first match is used. An inventory missing from the
             // file keeps its scene contents.
-            int eventIndex = GetIndexByValueIntArray(iventars[i].UniqID, gameSaveInfo._inventaresIDs);
+            int savedIndex = GetIndexByValueIntArray(iventars[i].UniqID, gameSaveInfo._inventaresIDs);
 
             // Выходим если нет такого для загрузки
-            if (eventIndex < 0)
+            if (savedIndex < 0)
             {
                 continue;
             }
             // Загружаем данные
             iventars[i].allObjects.Clear();
-            for (int ind = 0; ind < gameSaveInfo._inventarAllObjectsTypes[eventIndex].Length; ind++)
+            for (int ind = 0; ind < gameSaveInfo._inventarAllObjectsTypes[savedIndex].Length; ind++)
             {
-                iventars[i].allObjects.Add(gameSaveInfo._inventarAllObjectsTypes[eventIndex][ind],
-                    gameSaveInfo._inventarAllObjectsCounts[eventIndex][ind]);
+                iventars[i].allObjects.Add(gameSaveInfo._inventarAllObjectsTypes[savedIndex][ind],
+                    gameSaveInfo._inventarAllObjectsCounts[savedIndex][ind]);
             }
         }
 
         InteractiveObject[] interactiveObjects = Object.FindObjectsOfType<InteractiveObject>();
         for (int i = 0; i < interactiveObjects.Length; i++)
         {
-            int eventIndex = GetIndexByValueIntArray(interactiveObjects[i].UniqID, gameSaveInfo._interactivObjsIDs);
+            int savedIndex = GetIndexByValueIntArray(interactiveObjects[i].UniqID, gameSaveInfo._interactivObjsIDs);
             // Выходим если нет такого для загрузки
-            if (eventIndex < 0)
+            if (savedIndex < 0)
             {
                 // Objects missing from the file get status -1, whereas missing inventories are
                 // left untouched.
@@ -283,7 +283,7 @@ public class GameProgress
                 continue;
             }
 
-            interactiveObjects[i].InitStatus(gameSaveInfo._interactivObjsStatuses[eventIndex]);
+            interactiveObjects[i].InitStatus(gameSaveInfo._interactivObjsStatuses[savedIndex]);
         }
 
 

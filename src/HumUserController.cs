@@ -151,28 +151,28 @@ public class HumUserController : MonoBehaviour {
 		if (Time.time<_searchActivityNextTime) return;
 		List<Transform> gObjs = new List<Transform>();
 		
-		Inventar[] go = FindObjectsOfType<Inventar>();
-		foreach (Inventar inv in go) {
+		Inventar[] inventars = FindObjectsOfType<Inventar>();
+		foreach (Inventar inv in inventars) {
 			gObjs.Add(inv.transform);
 		}
 		
-		InteractiveObject[] ints = FindObjectsOfType<InteractiveObject>();
-		foreach (InteractiveObject io in ints) {
+		InteractiveObject[] interactiveObjs = FindObjectsOfType<InteractiveObject>();
+		foreach (InteractiveObject io in interactiveObjs) {
 			gObjs.Add(io.transform);
 		}
 		
 		Transform resultObj = null;
 		
-		foreach (Transform go2 in gObjs) {
-			if (go2 == transform) continue;
+		foreach (Transform gObj in gObjs) {
+			if (gObj == transform) continue;
 			// The first candidate is taken even if it is behind; later ones replace it only if
 			// more than 0.3 ahead and closer.
 			if (resultObj == null) {
-				resultObj = go2;
+				resultObj = gObj;
 				continue;
 			}
-			if (transform.InverseTransformPoint(go2.position).z>0.3f && Vector3.Distance(go2.position, transform.position)<Vector3.Distance(resultObj.position, transform.position)) {
-				resultObj = go2;
+			if (transform.InverseTransformPoint(gObj.position).z>0.3f && Vector3.Distance(gObj.position, transform.position)<Vector3.Distance(resultObj.position, transform.position)) {
+				resultObj = gObj;
 			}
 		}
 		

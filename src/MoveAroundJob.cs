@@ -29,21 +29,21 @@ public class MoveAroundJob : MonoBehaviour {
 			if(CrossPlatformInputManager.GetAxis("Mouse X") != 0 || CrossPlatformInputManager.GetAxis("Mouse Y") != 0) {
 				// Full input adds 0.3 per second and each value caps at 1.5, so one axis alone
 				// takes about 3.3 seconds.
-				_vert += Mathf.Abs(CrossPlatformInputManager.GetAxis("Horizontal")) * 0.3f * Time.deltaTime;
-				_horz += Mathf.Abs(CrossPlatformInputManager.GetAxis("Vertical")) * 0.3f * Time.deltaTime;
+				_horz += Mathf.Abs(CrossPlatformInputManager.GetAxis("Horizontal")) * 0.3f * Time.deltaTime;
+				_vert += Mathf.Abs(CrossPlatformInputManager.GetAxis("Vertical")) * 0.3f * Time.deltaTime;
 			}
 			_vert = Mathf.Clamp(_vert, 0f, 1.5f);
 			_horz = Mathf.Clamp(_horz, 0f, 1.5f);
 		}
 		else if(_MoveByArrow) {
-			_vert += Mathf.Abs(CrossPlatformInputManager.GetAxis("Horizontal")) * 0.3f * Time.deltaTime;
-			_horz += Mathf.Abs(CrossPlatformInputManager.GetAxis("Vertical")) * 0.3f * Time.deltaTime;
+			_horz += Mathf.Abs(CrossPlatformInputManager.GetAxis("Horizontal")) * 0.3f * Time.deltaTime;
+			_vert += Mathf.Abs(CrossPlatformInputManager.GetAxis("Vertical")) * 0.3f * Time.deltaTime;
 			_vert = Mathf.Clamp(_vert, 0f, 1.5f);
 			_horz = Mathf.Clamp(_horz, 0f, 1.5f);
 		}
 		else {
-			_vert += Mathf.Abs(CrossPlatformInputManager.GetAxis("Mouse X")) * 0.3f * Time.deltaTime;
-			_horz += Mathf.Abs(CrossPlatformInputManager.GetAxis("Mouse Y")) * 0.3f * Time.deltaTime;
+			_horz += Mathf.Abs(CrossPlatformInputManager.GetAxis("Mouse X")) * 0.3f * Time.deltaTime;
+			_vert += Mathf.Abs(CrossPlatformInputManager.GetAxis("Mouse Y")) * 0.3f * Time.deltaTime;
 			_vert = Mathf.Clamp(_vert, 0f, 1.5f);
 			_horz = Mathf.Clamp(_horz, 0f, 1.5f);
 		}
